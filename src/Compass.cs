@@ -195,7 +195,7 @@ public class Compass : MonoBehaviour {
 			GameObject.Find ("Button W").renderer.material.mainTexture = ButtonO;
 			isFunc = true;
 		} 
-		if (Application.systemLanguage.ToString () == "Dutch") {
+		if (Application.systemLanguage.ToString () == "German") {
 			TextDeviceError = "Ihr Gerät nicht akzeptieren\r\n Richtungssensoren!";
 			GameObject.Find ("Button E").renderer.material.mainTexture = ButtonO;
 			isFunc = true;
