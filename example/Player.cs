@@ -94,8 +94,12 @@ public class Player {
 		Input.keyDown = KeyCode.None;
 	}
 
+	public static TextMesh Mesh (string name) {
+		return (TextMesh)GameObject.Find (name).GetComponent (typeof(TextMesh));
+	}
+
 	public static string Text (string name) {
-		return ((TextMesh)GameObject.Find (name).GetComponent (typeof(TextMesh))).text.Replace ("\r\n", "|");
+		return Mesh (name).text.Replace ("\r\n", "|");
 	}
 
 	public static float X (string name) {

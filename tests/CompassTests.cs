@@ -5,10 +5,6 @@ using Xunit;
 // One class: the engine's state is static, so these run one after another.
 public class CompassTests {
 
-	static TextMesh Mesh (string name) {
-		return (TextMesh)GameObject.Find (name).GetComponent (typeof(TextMesh));
-	}
-
 	[Fact]
 	public void HeadingTurnsDialToNegatedHeading () {
 		Player.Begin ("English", 30, 1080, 1920);
@@ -23,8 +19,8 @@ public class CompassTests {
 		Input.compass.magneticHeading = 30;
 		Player.Frames (1);
 		Assert.Equal ("Your device does not accept| direction sensors!", Player.Text ("TextDegree"));
-		Assert.Equal (0.1f, Mesh ("TextDegree").characterSize);
-		Assert.Equal (-0.26f, Mesh ("TextDegree").transform.position.y);
+		Assert.Equal (0.1f, Player.Mesh ("TextDegree").characterSize);
+		Assert.Equal (-0.26f, Player.Mesh ("TextDegree").transform.position.y);
 	}
 
 	[Fact]
