@@ -36,11 +36,11 @@ public class Compass : MonoBehaviour {
 		GameObject.Find (TextHours).transform.position = Camera.main.ViewportToWorldPoint (new Vector3 (0.02f, 0.999f, Camera.main.nearClipPlane));
 		// The dial scale is the aspect ratio plus 0.335. For example, 1080 by 1920 gives 0.5625 +
 		// 0.335 = 0.8975.
-		float asepectratio = UnityBuiltins.parseFloat (Screen.width) / UnityBuiltins.parseFloat (Screen.height);
+		float aspectRatio = UnityBuiltins.parseFloat (Screen.width) / UnityBuiltins.parseFloat (Screen.height);
 		
-		asepectratio += 0.335f;
+		aspectRatio += 0.335f;
 		
-		GameObject.Find (CompassObject).transform.localScale = new Vector3 (1 * asepectratio, 1 * asepectratio, 1);
+		GameObject.Find (CompassObject).transform.localScale = new Vector3 (1 * aspectRatio, 1 * aspectRatio, 1);
 		
 		GetComponent("AdMob").SendMessage("ADMOBINITIAL");
 		
@@ -131,9 +131,9 @@ public class Compass : MonoBehaviour {
 			// long way. The target is the negated heading plus the chosen offset. For example, a
 			// heading of 30 with north chosen gives -30, which the dial reaches as 330.
 			float angle = Mathf.LerpAngle (GameObject.Find (CompassObject).transform.eulerAngles.z, -Input.compass.magneticHeading + ValueADD, DegreeSpeed * Time.deltaTime);
-			Vector3 tempPos = GameObject.Find (CompassObject).transform.eulerAngles;
-			tempPos.z = angle;
-			GameObject.Find (CompassObject).transform.eulerAngles = tempPos;
+			Vector3 tempAngles = GameObject.Find (CompassObject).transform.eulerAngles;
+			tempAngles.z = angle;
+			GameObject.Find (CompassObject).transform.eulerAngles = tempAngles;
 			
 			// Reading eulerAngles.z always gives 0 to 360, and the int cast truncates, so 329.9
 			// shows as 329.
@@ -170,35 +170,35 @@ public class Compass : MonoBehaviour {
 	{
 		
 		//Trasitor var
-		bool isFunc = false;
+		bool isTranslated = false;
 		// These checks are independent ifs, but the system language matches at most one, so only
 		// one set of labels applies.
 		if (Application.systemLanguage.ToString () == "Portuguese") {
 			TextDeviceError = "Seu dispositivo não aceita\r\n sensores de direção!";
 			GameObject.Find ("Button W").renderer.material.mainTexture = ButtonO;
 			GameObject.Find ("Button E").renderer.material.mainTexture = ButtonL;
-			isFunc = true;
+			isTranslated = true;
 		} 
 		if (Application.systemLanguage.ToString () == "Spanish") {
 			TextDeviceError = "El dispositivo no acepta\r\n sensores de dirección!";
 			GameObject.Find ("Button W").renderer.material.mainTexture = ButtonO;
 			GameObject.Find ("Button E").renderer.material.mainTexture = ButtonA;
-			isFunc = true;
+			isTranslated = true;
 		} 
 		if (Application.systemLanguage.ToString () == "Italian") {
 			TextDeviceError = "Il tuo dispositivo non accetta\r\n i sensori di direzione!";
 			GameObject.Find ("Button W").renderer.material.mainTexture = ButtonO;
-			isFunc = true;
+			isTranslated = true;
 		} 
 		if (Application.systemLanguage.ToString () == "French") {
 			TextDeviceError = "Votre appareil n'accepte pas\r\n les capteurs de direction!";
 			GameObject.Find ("Button W").renderer.material.mainTexture = ButtonO;
-			isFunc = true;
+			isTranslated = true;
 		} 
 		if (Application.systemLanguage.ToString () == "German") {
 			TextDeviceError = "Ihr Gerät nicht akzeptieren\r\n Richtungssensoren!";
 			GameObject.Find ("Button E").renderer.material.mainTexture = ButtonO;
-			isFunc = true;
+			isTranslated = true;
 		} 
 		if (Application.systemLanguage.ToString () == "Russian") {
 			TextDeviceError = "Устройство не принимает\r\n датчики направления!";
@@ -206,11 +206,11 @@ public class Compass : MonoBehaviour {
 			GameObject.Find ("Button S").renderer.material.mainTexture = ButtonK;
 			GameObject.Find ("Button W").renderer.material.mainTexture = Button3;
 			GameObject.Find ("Button E").renderer.material.mainTexture = ButtonB;
-			isFunc = true;
+			isTranslated = true;
 		} 
 		// Any language not listed above falls back to the English notice and keeps the default
 		// button textures.
-		if (isFunc == false) {
+		if (isTranslated == false) {
 			TextDeviceError = "Your device does not accept\r\n direction sensors!";
 		}
 		
