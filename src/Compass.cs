@@ -40,7 +40,7 @@ public class Compass : MonoBehaviour {
 		
 		aspectRatio += 0.335f;
 		
-		GameObject.Find (CompassObject).transform.localScale = new Vector3 (1 * aspectRatio, 1 * aspectRatio, 1);
+		GameObject.Find (CompassObject).transform.localScale = new Vector3 (aspectRatio, aspectRatio, 1);
 		
 		GetComponent("AdMob").SendMessage("ADMOBINITIAL");
 		
@@ -55,12 +55,10 @@ public class Compass : MonoBehaviour {
 		// true, never cleared, so a device that reads exactly 0 for that whole second is treated
 		// as sensorless for the rest of the session.
 		if (Time.time > 1) {
-			int right = 999;
-
 			Vector3 tempPos = GameObject.Find ("BlackScreen").transform.position;
 			// After the first second the black cover is pushed to x = 999, off screen, and this
 			// repeats every frame.
-			tempPos.x = right;
+			tempPos.x = 999;
 			GameObject.Find ("BlackScreen").transform.position = tempPos;
 			TOUCHSCREEN ();
 			Clock ();
@@ -123,9 +121,7 @@ public class Compass : MonoBehaviour {
 	
 	public virtual void MYCOMPASS()
 	{
-		//Trasitor var
-		bool optionTrue = true;
-		if (isDeviceOK == optionTrue) {
+		if (isDeviceOK) {
 		
 			// LerpAngle takes the shorter way round the 0/360 seam, so the dial never spins the
 			// long way. The target is the negated heading plus the chosen offset. For example, a
@@ -147,9 +143,8 @@ public class Compass : MonoBehaviour {
 			// This layout is reapplied every frame while no sensor is found, so its size and
 			// position stay fixed.
 			tempText.characterSize = 0.1f;
-			float tempVal = -0.26f;
 			Vector3 tempPos = this.tempText.transform.position;
-			tempPos.y = tempVal;
+			tempPos.y = -0.26f;
 			this.tempText.transform.position = tempPos;
 			tempText.text = TextDeviceError;
 		}
@@ -161,15 +156,14 @@ public class Compass : MonoBehaviour {
 		tempText = (TextMesh)GameObject.Find (TextHours).gameObject.GetComponent(typeof(TextMesh));
 		// "hh" gives 12-hour time, and "tt" below adds the AM/PM designator of the current
 		// culture.
-		tempText.text = String.Empty + DateTime.Now.ToString ("hh:mm");
+		tempText.text = DateTime.Now.ToString ("hh:mm");
 		tempText = (TextMesh)GameObject.Find (TextHours + "/TextAM").gameObject.GetComponent(typeof(TextMesh));
-		tempText.text = String.Empty + DateTime.Now.ToString ("tt");
+		tempText.text = DateTime.Now.ToString ("tt");
 	}
 
 	public virtual void Language()
 	{
 		
-		//Trasitor var
 		bool isTranslated = false;
 		// These checks are independent ifs, but the system language matches at most one, so only
 		// one set of labels applies.
